@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class ShootRockets : MonoBehaviour {
+	float delay;
+	FindEnemy findScript;
+	RocketScript rocketScript;
+	Cube cubeScript;
+
+	public GameObject rocketPrefab;
+	private int ammo = 2;
+
+	// Use this for initialization
+	void Start () {
+		delay = Random.Range(0, 1000f);
+		findScript = gameObject.GetComponent<FindEnemy>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(findScript.nearestEnemy && findScript.nearestHeading.magnitude > 15f && findScript.nearestHeading.magnitude < 50f && ammo > 0 && Time.time > delay) {
+			ammo--;
+			cubeScript = gameObject.GetComponent<Cube>();
+			GameObject sb = Object.Instantiate(rocketPrefab) as GameObject;
+			sb.transform.position = gameObject.transform.position + cubeScript.gravity.normalized;
+			sb.transform.rotation = Quaternion.LookRotation(findScript.nearestHeading, cubeScript.gravity);
+			rocketScript = sb.GetComponent<RocketScript>();
+
+			if(tag == "Enemy") {
+				rocketScript.gameObject.GetComponent<FindEnemy>().enemyTag = "Friend";
+				rocketScript.gameObject.tag = "RedRocket";
+
+				sb.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.red);
+				sb.GetComponentInChildren<ParticleSystem>().gameObject.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.red);
+				sb.GetComponentInChildren<ParticleSystem>().gameObject.GetComponent<Renderer>().material.SetColor("_Color", Color.red);
+			} else {
+				rocketScript.gameObject.tag = "BluRocket";
+				rocketScript.gameObject.GetComponent<FindEnemy>().enemyTag = "Enemy";
+			}
+
+			delay = Time.time + 15;
+		}
+	}
+}
