@@ -25,6 +25,7 @@ public class FighterTests : Play
 		Assert.True(stray != null);
 		Run(0.2f);
 		Assert.True(stray == null);
+		Assert.Null(GameObject.Find("Laser Hit(Clone)"));
 	}
 
 	[Fact]
@@ -183,6 +184,7 @@ public class FighterTests : Play
 		Assert.NotNull(GameObject.Find("PlayDeath(Clone)"));
 		Run(3.1f);
 		Assert.Empty(Object.FindObjectsOfType<CubeChildren>());
+		Assert.Null(GameObject.Find("Babies(Clone)"));
 		Assert.Null(GameObject.Find("PlayDeath(Clone)"));
 	}
 

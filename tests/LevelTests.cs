@@ -21,7 +21,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void PlayerPushesAlongTheCameraTurnsAndBrakes()
+	public void PlayerPushesAlongTheCameraTurnsBrakesAndRams()
 	{
 		GameObject player = QuietLevel();
 		var body = player.GetComponent<Rigidbody>();
@@ -38,6 +38,10 @@ public class LevelTests : Play
 		Input.Set("Dampen", 1);
 		Run(0.5f);
 		Assert.True(body.velocity.magnitude < speed / 2);
+
+		Target("Enemy", player.transform.position + new Vector3(0, 0, 0.9f));
+		Run(1 / 60f);
+		Assert.True(body.velocity.z > 10);
 	}
 
 	[Fact]

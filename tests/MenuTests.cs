@@ -81,9 +81,10 @@ public class MenuTests : Play
 		TextWriter console = Console.Out;
 		var log = new StringWriter();
 		Console.SetOut(log);
+		Program.Click("Play");
+		var sound = GameObject.Find("Play").GetComponent<AudioSource>();
 		try
 		{
-			Program.Click("Play");
 			Run(1 / 60f);
 		}
 		finally
@@ -91,6 +92,8 @@ public class MenuTests : Play
 			Console.SetOut(console);
 		}
 		Assert.Equal("Cube", SceneManager.GetActiveScene().name);
+		Assert.InRange(sound.pitch, 0.8f, 1.2f);
+		Assert.NotEqual(1, sound.pitch);
 		Assert.DoesNotContain("Error", log.ToString());
 	}
 

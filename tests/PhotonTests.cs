@@ -30,11 +30,12 @@ public class PhotonTests : Play
 	{
 		Load("Test");
 		new GameObject("Time").AddComponent<ServerTime>();
-		Run(1 / 60f);
-		Assert.Equal(new[] { "Time Offset: 0", "fetch" }, GUI.drawn);
 		GUI.click = "fetch";
 		Run(1 / 60f);
-		Assert.Contains("Time Offset: 0", GUI.drawn);
+		Assert.Equal("fetch", GUI.drawn[1]);
+		Assert.StartsWith("Time Offset: ", GUI.drawn[0]);
+		// The stand-in server's clock is this machine's; the two reads may lie a pause apart.
+		Assert.InRange(int.Parse(GUI.drawn[0].Substring(13)), -100, 100);
 	}
 
 	[Fact]

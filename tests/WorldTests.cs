@@ -121,11 +121,10 @@ public class WorldTests : Play
 		Run(0.5f);
 		Assert.InRange(cam.position.x, -9.5f, -2);
 
+		Vector3 last = player.transform.position;
 		Object.Destroy(player);
-		Run(1 / 60f);
-		Vector3 last = cam.position;
-		Run(1);
-		Assert.True((cam.position - last).magnitude > 1);
+		Run(5);
+		Assert.InRange((cam.position - last).magnitude, 9, 11);
 	}
 
 	[Fact]

@@ -148,7 +148,11 @@ namespace UnityEngine
 
 	public class Mesh : Object
 	{
-		public Vector3[] vertices = new Vector3[0], normals = new Vector3[0];
+		Vector3[] points = new Vector3[0];
+		public Vector3[] normals = new Vector3[0];
+
+		// A copy each way, as in Unity.
+		public Vector3[] vertices { get { return (Vector3[])points.Clone(); } set { points = (Vector3[])value.Clone(); } }
 
 		// Normals and bounds serve the renderer, which the stand-in has not.
 		public void RecalculateNormals() { }
