@@ -99,6 +99,8 @@ public static class Program
 		boom.AddComponent<KillSelf>().delay = 2;
 		Resources.Add("Effects/Boom", boom);
 		GameObject rocket = Make("Rocket", "Untagged", Vector3.zero);
+		// A layer of their own, which a rocket's sight rays pass through.
+		rocket.layer = 8;
 		rocket.AddComponent<RocketScript>().boomParticles = boom.GetComponent<ParticleSystem>();
 		rocket.AddComponent<FindEnemy>();
 		rocket.AddComponent<Rigidbody>();

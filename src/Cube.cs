@@ -70,7 +70,7 @@ public class Cube : MonoBehaviour {
             cubeRigid.AddTorque(Vector3.Cross(gravity, enemyDir) * Time.deltaTime * moveTorque);
             else{
             cubeRigid.AddTorque(rotCross * Time.deltaTime * -moveTorque);
-            cubeRigid.AddForce(findScript.enemyHeading * Time.deltaTime * -moveSpeed / 30);
+            cubeRigid.AddForce(findScript.nearestHeading * Time.deltaTime * -moveSpeed / 30);
             cubeRigid.AddForce((findScript.nearestEnemy.gameObject.GetComponent<Rigidbody>().velocity - cubeRigid.velocity).normalized * Time.deltaTime * moveSpeed);
             }
         }

@@ -4,7 +4,7 @@ public class DeathSound : MonoBehaviour {
     
     void Start () {
         Object[] sounds = Resources.LoadAll("deaths");
-        int rand = Random.Range(1, 10);
+        int rand = Random.Range(0, sounds.Length);
 
         AudioSource soundSource = this.gameObject.GetComponent<AudioSource>();
         soundSource.pitch = Random.Range(0.8f, 1.2f);

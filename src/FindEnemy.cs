@@ -56,6 +56,7 @@ public class FindEnemy : MonoBehaviour {
         }
 			
 	    nearestDist = 100000f;
+	    nearestEnemy = null;
 
 	    for (int i = 0; i < enemyList.Length; i++){
 			
@@ -77,9 +78,10 @@ public class FindEnemy : MonoBehaviour {
 
     void CheckLOS(int index){
         RaycastHit hit;
-        LayerMask mask = this.gameObject.layer;
+        LayerMask mask = 1 << this.gameObject.layer;
         
         bool hitSomething = Physics.Raycast(transform.position, -enemyHeading, out hit, 1000000f, ~mask, QueryTriggerInteraction.Ignore);
+        inSight = false;
 
         if (hitSomething){
             if (hit.transform == enemyList[index].transform){

@@ -11,5 +11,6 @@ public class LoadMenu : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         SceneManager.LoadSceneAsync("MainMenu");
+        enabled = false;
     }
 }

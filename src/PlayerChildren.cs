@@ -61,7 +61,7 @@ public class PlayerChildren : MonoBehaviour {
 		GameObject SmokeTrail = Instantiate(Resources.Load("FireTrail"),
 		gameObject.transform.position + new Vector3(0f, 0.3f, 0f), gameObject.transform.rotation) as GameObject;
 		SmokeTrail.transform.parent = gameObject.transform;
-		SmokeTrail.GetComponent<ParticleSystemRenderer>().material.SetColor("EmissionColor", Color.cyan);
+		SmokeTrail.GetComponent<ParticleSystemRenderer>().material.SetColor("_EmissionColor", Color.cyan);
 		SmokeTrail.GetComponent<ParticleSystemRenderer>().material.SetColor("_Color", Color.cyan);
         Destroy(gameObject, 7);
     }

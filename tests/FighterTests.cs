@@ -75,6 +75,8 @@ public class FighterTests : Play
 		Run(1 / 60f);
 		var find = cube.GetComponent<FindEnemy>();
 		Assert.Same(near, find.nearestEnemy);
+		Run(0.1f);
+		Assert.Equal(0, cube.GetComponent<Rigidbody>().velocity.z, 3);
 		GameObject rocket = Target("BluRocket", cube.transform.position + new Vector3(5, 0, 0));
 		Run(1 / 60f);
 		Assert.Same(rocket, find.nearestEnemy);
@@ -96,17 +98,20 @@ public class FighterTests : Play
 	}
 
 	[Fact]
-	public void FindEnemyWithSightSkipsEnemiesBehindABox()
+	public void FindEnemyWithSightSkipsEnemiesBehindABoxOffItsOwnLayer()
 	{
 		Load("Test");
 		GameObject rocket = Spawn("Effects/Rocket", Vector3.zero, Quaternion.identity);
 		rocket.tag = "RedRocket";
 		rocket.GetComponent<FindEnemy>().enemyTag = "Friend";
-		Target("Friend", new Vector3(10, 0, 0));
+		GameObject near = Target("Friend", new Vector3(10, 0, 0));
 		GameObject far = Target("Friend", new Vector3(0, 0, -20));
-		var wall = new GameObject("Wall");
+		var wall = new GameObject("Wall") { layer = rocket.layer };
 		wall.AddComponent<BoxCollider>().size = new Vector3(1, 5, 5);
 		wall.transform.position = new Vector3(5, 0, 0);
+		Run(1 / 60f);
+		Assert.Same(near, rocket.GetComponent<FindEnemy>().nearestEnemy);
+		wall.layer = 0;
 		Run(1 / 60f);
 		Assert.Same(far, rocket.GetComponent<FindEnemy>().nearestEnemy);
 	}
