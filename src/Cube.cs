@@ -49,8 +49,7 @@ public class Cube : MonoBehaviour {
             if (!dead){
                 Instantiate(Resources.Load("PlayDeath") as GameObject, this.gameObject.transform.position , this.gameObject.transform.rotation);
 
-                Object newObject = Instantiate(Resources.Load("Babies") as GameObject, this.gameObject.transform.position, this.gameObject.transform.rotation);
-                GameObject baby = newObject as GameObject;
+                GameObject baby = Instantiate(Resources.Load("Babies") as GameObject, this.gameObject.transform.position, this.gameObject.transform.rotation);
 
                 if (enemyTag == "Friend"){
                     baby.tag = "Red";

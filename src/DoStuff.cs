@@ -24,8 +24,7 @@ public class DoStuff : MonoBehaviour{
 
     void SpawnCubes(int number, int index, float xRange, float yRange, float zRange){
         for (int i = 0; i < number; i++){
-            object newObject = Instantiate(Resources.Load(cube[index]));
-            GameObject robot = newObject as GameObject;
+            GameObject robot = Instantiate(Resources.Load(cube[index])) as GameObject;
 
             robot.transform.position = new Vector3(Random.Range(-xRange, xRange), Random.Range(-yRange, yRange), Random.Range(-zRange, zRange));
         }
@@ -34,8 +33,7 @@ public class DoStuff : MonoBehaviour{
 
     void SpawnObstacles(int number, int index, float xRange, float yRange, float zRange){
         for (int i = 0; i < number; i++){
-            object newObject = Instantiate(Resources.Load(obstacles[index]));
-            GameObject robot = newObject as GameObject;
+            GameObject robot = Instantiate(Resources.Load(obstacles[index])) as GameObject;
             randPos = new Vector3(Random.Range(-xRange, xRange), Random.Range(-yRange, yRange), Random.Range(-zRange, zRange));
             robot.transform.position = randPos;
             

@@ -26,8 +26,7 @@ public class MainMenu : MonoBehaviour {
 
     void SpawnCubes(int number, int index, float xRange, float yRange, float zRange){
         for (int i = 0; i < number; i++){
-            object newObject = Instantiate(Resources.Load(cube[index]));
-            GameObject robot = newObject as GameObject;
+            GameObject robot = Instantiate(Resources.Load(cube[index])) as GameObject;
 
             robot.transform.position = new Vector3(Random.Range(-xRange, -50f), Random.Range(-yRange, yRange), Random.Range(-zRange, zRange));
         }
@@ -35,8 +34,7 @@ public class MainMenu : MonoBehaviour {
 
     void SpawnRedCubes(int number, int index, float xRange, float yRange, float zRange){
         for (int i = 0; i < number; i++){
-            object newObject = Instantiate(Resources.Load(cube[index]));
-            GameObject robot = newObject as GameObject;
+            GameObject robot = Instantiate(Resources.Load(cube[index])) as GameObject;
 
             robot.transform.position = new Vector3(Random.Range(50f, xRange), Random.Range(-yRange, yRange), Random.Range(-zRange, zRange));
         }
@@ -44,8 +42,7 @@ public class MainMenu : MonoBehaviour {
 
     void SpawnObstacles(int number, int index, float xRange, float yRange, float zRange){
         for (int i = 0; i < number; i++){
-            object newObject = Instantiate(Resources.Load(obstacles[index]));
-            GameObject robot = newObject as GameObject;
+            GameObject robot = Instantiate(Resources.Load(obstacles[index])) as GameObject;
             randPos = new Vector3(Random.Range(-xRange, xRange), Random.Range(-yRange, yRange), Random.Range(-zRange, zRange));
             robot.transform.position = randPos;
             

@@ -48,7 +48,7 @@ public class RocketScript : MonoBehaviour {
         }
 
         if (enemy) {
-            source.pitch = 10 / (findScript.nearestHeading).magnitude;
+            source.pitch = 10 / findScript.nearestHeading.magnitude;
             source.pitch = Mathf.Clamp(source.pitch, 0.1f, 2f);
 
             lastEnemy = findScript.nearestEnemy;
@@ -98,7 +98,7 @@ public class RocketScript : MonoBehaviour {
 			}
 		}
 
-		ParticleSystem boom = Instantiate(boomParticles, transform.position, transform.rotation) as ParticleSystem;
+		ParticleSystem boom = Instantiate(boomParticles, transform.position, transform.rotation);
 
 		if(findScript.enemyTag == "Friend") {
 			boom.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.red);

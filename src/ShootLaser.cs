@@ -23,7 +23,7 @@ public class ShootLaser : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(delay < Time.time && (findScript.nearestEnemy) != null) {
+		if(delay < Time.time && findScript.nearestEnemy != null) {
 			delay = Random.Range(0.2f, 1f);
 			delay += Time.time;
 

@@ -20,7 +20,7 @@ public class ShootRockets : MonoBehaviour {
 		if(findScript.nearestEnemy && findScript.nearestHeading.magnitude > 15f && findScript.nearestHeading.magnitude < 50f && ammo > 0 && Time.time > delay) {
 			ammo--;
 			cubeScript = gameObject.GetComponent<Cube>();
-			GameObject sb = Object.Instantiate(rocketPrefab) as GameObject;
+			GameObject sb = Object.Instantiate(rocketPrefab);
 			sb.transform.position = gameObject.transform.position + cubeScript.gravity.normalized;
 			sb.transform.rotation = Quaternion.LookRotation(findScript.nearestHeading, cubeScript.gravity);
 			rocketScript = sb.GetComponent<RocketScript>();

@@ -22,7 +22,7 @@ public class SpawnPoint : MonoBehaviour {
             cubeLoad = Resources.Load("Red Shooter Cube") as GameObject;
             cubeTag = "Enemy";
         }
-        cube = (cubeLoad) as GameObject;
+        cube = cubeLoad as GameObject;
     }
 
     void Update() {

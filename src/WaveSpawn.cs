@@ -29,7 +29,7 @@ public class WaveSpawn : MonoBehaviour {
             cubeLoad = Resources.Load("Red Shooter Cube") as GameObject;
             cubeTag = "Enemy";
         }
-        cube = (cubeLoad) as GameObject;
+        cube = cubeLoad as GameObject;
     }
 
     // Update is called once per frame
