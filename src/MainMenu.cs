@@ -26,30 +26,30 @@ public class MainMenu : MonoBehaviour {
 
     void SpawnCubes(int number, int index, float xRange, float yRange, float zRange){
         for (int i = 0; i < number; i++){
-            GameObject robot = Instantiate(Resources.Load(cube[index])) as GameObject;
+            GameObject newCube = Instantiate(Resources.Load(cube[index])) as GameObject;
 
-            robot.transform.position = new Vector3(Random.Range(-xRange, -50f), Random.Range(-yRange, yRange), Random.Range(-zRange, zRange));
+            newCube.transform.position = new Vector3(Random.Range(-xRange, -50f), Random.Range(-yRange, yRange), Random.Range(-zRange, zRange));
         }
     }
 
     void SpawnRedCubes(int number, int index, float xRange, float yRange, float zRange){
         for (int i = 0; i < number; i++){
-            GameObject robot = Instantiate(Resources.Load(cube[index])) as GameObject;
+            GameObject newCube = Instantiate(Resources.Load(cube[index])) as GameObject;
 
-            robot.transform.position = new Vector3(Random.Range(50f, xRange), Random.Range(-yRange, yRange), Random.Range(-zRange, zRange));
+            newCube.transform.position = new Vector3(Random.Range(50f, xRange), Random.Range(-yRange, yRange), Random.Range(-zRange, zRange));
         }
     }
 
     void SpawnObstacles(int number, int index, float xRange, float yRange, float zRange){
         for (int i = 0; i < number; i++){
-            GameObject robot = Instantiate(Resources.Load(obstacles[index])) as GameObject;
+            GameObject obstacle = Instantiate(Resources.Load(obstacles[index])) as GameObject;
             randPos = new Vector3(Random.Range(-xRange, xRange), Random.Range(-yRange, yRange), Random.Range(-zRange, zRange));
-            robot.transform.position = randPos;
+            obstacle.transform.position = randPos;
             
             if (obstacles[index] == "Obstacle3") {
-                robot.transform.Translate(0f, -6 + Random.Range(-.1f, .1f), 0f);
+                obstacle.transform.Translate(0f, -6 + Random.Range(-.1f, .1f), 0f);
                 if (Random.value>.5f)
-                    robot.transform.Rotate(0f, 90f, 0f);
+                    obstacle.transform.Rotate(0f, 90f, 0f);
             }
         }
     }

@@ -45,10 +45,10 @@ public class Player : MonoBehaviour {
 
     private void LateUpdate() {
         if(info.HP <= 0) {
-				var Secondary = Resources.Load("PlayDeath", typeof(GameObject));
+				var death = Resources.Load("PlayDeath", typeof(GameObject));
                 if (active) {
                     cubeRigid.AddExplosionForce(1000, transform.position, 10);
-                    Instantiate(Secondary, transform.position, transform.rotation);
+                    Instantiate(death, transform.position, transform.rotation);
                     active = false;
                 }
                 Destroy(gameObject, 0.1f);
@@ -72,12 +72,12 @@ public class Player : MonoBehaviour {
 			}
 			laserRot = Quaternion.LookRotation(laserHeading.normalized);
 			
-			var Primary = Resources.Load("Laser", typeof(GameObject));
+			var laser = Resources.Load("Laser", typeof(GameObject));
 						
 			Quaternion rand = Quaternion.Euler(new Vector3(
 				Random.Range(min, max), Random.Range(min, max), Random.Range(min, max)));
 
-			Instantiate(Primary, gameObject.transform.position + Cam.transform.forward * 2 + Cam.transform.up/2, laserRot * rand);
+			Instantiate(laser, gameObject.transform.position + Cam.transform.forward * 2 + Cam.transform.up/2, laserRot * rand);
 		}
     }
 

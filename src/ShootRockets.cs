@@ -20,18 +20,18 @@ public class ShootRockets : MonoBehaviour {
 		if(findScript.nearestEnemy && findScript.nearestHeading.magnitude > 15f && findScript.nearestHeading.magnitude < 50f && ammo > 0 && Time.time > delay) {
 			ammo--;
 			cubeScript = gameObject.GetComponent<Cube>();
-			GameObject sb = Object.Instantiate(rocketPrefab);
-			sb.transform.position = gameObject.transform.position + cubeScript.gravity.normalized;
-			sb.transform.rotation = Quaternion.LookRotation(findScript.nearestHeading, cubeScript.gravity);
-			rocketScript = sb.GetComponent<RocketScript>();
+			GameObject rocket = Object.Instantiate(rocketPrefab);
+			rocket.transform.position = gameObject.transform.position + cubeScript.gravity.normalized;
+			rocket.transform.rotation = Quaternion.LookRotation(findScript.nearestHeading, cubeScript.gravity);
+			rocketScript = rocket.GetComponent<RocketScript>();
 
 			if(tag == "Enemy") {
 				rocketScript.gameObject.GetComponent<FindEnemy>().enemyTag = "Friend";
 				rocketScript.gameObject.tag = "RedRocket";
 
-				sb.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.red);
-				sb.GetComponentInChildren<ParticleSystem>().gameObject.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.red);
-				sb.GetComponentInChildren<ParticleSystem>().gameObject.GetComponent<Renderer>().material.SetColor("_Color", Color.red);
+				rocket.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.red);
+				rocket.GetComponentInChildren<ParticleSystem>().gameObject.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.red);
+				rocket.GetComponentInChildren<ParticleSystem>().gameObject.GetComponent<Renderer>().material.SetColor("_Color", Color.red);
 			} else {
 				rocketScript.gameObject.tag = "BluRocket";
 				rocketScript.gameObject.GetComponent<FindEnemy>().enemyTag = "Enemy";
