@@ -53,8 +53,7 @@ public class CameraOrbit : MonoBehaviour {
 		zoom = Input.GetAxis ("Mouse ScrollWheel") * -1f;
 
 		distance += zoom * 10;
-		// Scroll input is scaled by -10, then the distance is kept between 2 and 10; a scroll of
-		// 0.1 moves the camera 1 unit closer.
+		// Scroll input is scaled by -10, then the distance is kept between 2 and 10.
 		distance = Mathf.Clamp (distance, 2, 10);
 	}
 

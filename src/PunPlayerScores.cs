@@ -31,8 +31,6 @@ public static class ScoreExtensions
 
     public static void AddScore(this PhotonPlayer player, int scoreToAddToCurrent)
     {
-        // With no score set yet, GetScore returns 0, so adding 5 stores 5; adding 3 after that
-        // stores 8.
         int current = player.GetScore();
         current = current + scoreToAddToCurrent;
 

@@ -34,7 +34,6 @@ public class ShowStatusWhenConnecting : MonoBehaviour
         float height = 100;
         float width = 400;
 
-        // The 400 by 100 box is centred; on a 1920 by 1080 screen its corner lands at (760, 490).
         Rect centerRect = new Rect((Screen.width - width) / 2, (Screen.height - height) / 2, width, height);
         GUILayout.BeginArea(centerRect, GUI.skin.box);
 
@@ -52,8 +51,7 @@ public class ShowStatusWhenConnecting : MonoBehaviour
     private string GetConnectingDots()
     {
         string dots = string.Empty;
-        // Time times 3, modulo 4 and floored, gives 0 to 3 dots, changing three times a second; at
-        // 1.5 seconds 4.5 % 4 = 0.5 gives no dots, and at 2.0 seconds 6 % 4 = 2 gives two.
+        // 0 to 3 dots, changing three times a second.
         for (int i = Mathf.FloorToInt(Time.timeSinceLevelLoad * 3 % 4); i > 0; i--)
         {
             dots += " .";
